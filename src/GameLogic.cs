@@ -41,6 +41,7 @@ public class GameLogic : MonoBehaviour {
     void Start() {
         Time.timeScale = 1f;
         AudioListener.pause = false;
+        RemainingTime.TimeInSeconds = levelTime;
         // Ticks once a second; it is cancelled at game over and restarted by addtimer, so each
         // restart must follow a cancel or two ticks would run at once.
         InvokeRepeating("timer", 1f, 1f);
@@ -48,11 +49,14 @@ public class GameLogic : MonoBehaviour {
 
  
 
-        // Subscribed on every scene start and never removed here, so the handler is attached again
-        // after each reload of this scene.
+        // Subscribed on every scene start; OnDestroy takes it off when the scene is unloaded.
         ConsoliAds.onRewardedVideoAdShownEvent += onRewardedVideoAdShown;
         ConsoliAds.Instance.HideBanner();
 	}
+
+    void OnDestroy() {
+        ConsoliAds.onRewardedVideoAdShownEvent -= onRewardedVideoAdShown;
+    }
     /// <summary>
     /// // Manage Time
     /// </summary>
