@@ -71,8 +71,8 @@ public class GameLogic : MonoBehaviour {
     }
     
     void Update() {
-        // The isGameover latch makes sure the game over runs once per level even while the time
-        // stays at or below zero.
+        // The isGameover latch makes sure the game over runs once while the time stays at or below
+        // zero; OnPlayed clears it when a video resumes the level.
         if(RemainingTime.TimeInSeconds <= 0 && !isGameover)
         {
             isGameover = true;
@@ -177,9 +177,8 @@ public class GameLogic : MonoBehaviour {
 
     IEnumerator CoolDownWatchVideo()
     {
-        // Scaled time: with timeScale at 0 this wait does not finish, so only the ad callback
-        // clears the flag while the game is frozen.
-        yield return new WaitForSeconds(5);
+        // Real time, so the wait also ends while the game over screen has frozen the game.
+        yield return new WaitForSecondsRealtime(5);
         isWatchVideoPressed = false;
     }
 
@@ -187,6 +186,7 @@ public class GameLogic : MonoBehaviour {
     {
         GameOverDial.SetActive(false);
         videoPlayed = false;
+        isGameover = false;
         GameObject.Find("BG").GetComponent<AudioSource>().Play();
         RemainingTime.IsPaused = false;
         GameObject.Find("GAMEOVER").GetComponent<AudioSource>().Stop();

@@ -23,6 +23,7 @@ public class MiddleDropPoint : MonoBehaviour {
             Debug.Log("Stoped ");
             progressBarInner.transform.localScale=new Vector3(0,progressBarInner.transform.localScale.y,progressBarInner.transform.localScale.z);
             progressBarOuter.gameObject.SetActive(false);
+            RemainingTime.IsPaused = false;
         }
     }
     void OnTriggerStay(Collider other)
@@ -107,7 +108,7 @@ public class MiddleDropPoint : MonoBehaviour {
         if (nextPoint != null)
         {
             nextPoint.SetActive(true);
-
+            RemainingTime.IsPaused = false;
         }
         else
         {

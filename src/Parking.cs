@@ -86,6 +86,7 @@ public class Parking : MonoBehaviour
             progressbar.SetActive(false);
             GameObject.Find("parkingcollider1").SetActive(false);
             GameObject.Find("parkingcollider2").SetActive(false);
+            isReadyUpdate = false;
             // Preferences Level is 1-based, so it is shifted by one to index Levels.
             GameObject.FindGameObjectWithTag("LevelManager").GetComponent<LevelManager>().Levels[Preferences.Instance.Level-1].transform.FindChild("Point").GetChild(0).gameObject.SetActive(true);
         }

@@ -24,6 +24,7 @@ public class PickPoint : MonoBehaviour
             // Leaving the trigger drops progress to zero but keeps the y and z scale.
             progressBarInner.transform.localScale = new Vector3(0, progressBarInner.transform.localScale.y, progressBarInner.transform.localScale.z);
             progressBarOuter.gameObject.SetActive(false);
+            RemainingTime.IsPaused = false;
         }
     }
 

@@ -21,6 +21,8 @@ namespace UnityEngine
         internal static int? pendingScene;
         /// <summary>Scaled time in seconds.</summary>
         internal static double time;
+        /// <summary>Unscaled time in seconds.</summary>
+        static double realtime;
         static int frame;
         static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<Repeat> invokes = new List<Repeat>();
@@ -31,7 +33,7 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public IEnumerator body;
             public int frame;
-            public double until;
+            public double until, realUntil;
             public bool done;
         }
 
@@ -69,6 +71,7 @@ namespace UnityEngine
                 if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                     Call(behaviour, "Update");
             time += Time.deltaTime;
+            realtime += 1 / 60.0;
             foreach (Repeat repeat in invokes.ToArray())
             {
                 if (invokes.Contains(repeat) && time >= repeat.due)
@@ -78,7 +81,7 @@ namespace UnityEngine
                 }
             }
             foreach (Routine routine in routines.ToArray())
-                if (!routine.done && routine.frame < frame && time >= routine.until)
+                if (!routine.done && routine.frame < frame && time >= routine.until && realtime >= routine.realUntil)
                     Step(routine);
             routines.RemoveAll(r => r.done);
         }
@@ -150,7 +153,7 @@ namespace UnityEngine
             routines.FindAll(match).ForEach(r => r.done = true);
         }
 
-        /// <summary>null waits one frame, WaitForSeconds that much scaled time.</summary>
+        /// <summary>null waits one frame, WaitForSeconds that much scaled time, WaitForSecondsRealtime unscaled.</summary>
         static void Step(Routine routine)
         {
             try
@@ -166,6 +169,8 @@ namespace UnityEngine
             routine.frame = frame;
             WaitForSeconds wait = routine.done ? null : routine.body.Current as WaitForSeconds;
             routine.until = time + (wait == null ? 0 : wait.seconds);
+            WaitForSecondsRealtime real = routine.done ? null : routine.body.Current as WaitForSecondsRealtime;
+            routine.realUntil = realtime + (real == null ? 0 : real.seconds);
         }
 
         /// <summary>Calls the named method, with value when it takes one parameter; false when there is none.</summary>

@@ -227,6 +227,12 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    public class WaitForSecondsRealtime
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+    }
+
     public static class Time
     {
         public static float timeScale = 1;

@@ -186,6 +186,9 @@ public class JobTests
         Assert.False(Shown("GameOverDialog") || Player.Instance.rigidbody.isKinematic);
         Run("wait 1.1");
         Assert.Equal(19, RemainingTime.TimeInSeconds);
+        Run("wait 20");
+        Assert.True(Shown("GameOverDialog"));
+        Assert.Equal(0, RemainingTime.TimeInSeconds);
     }
 
     [Fact]
@@ -209,7 +212,7 @@ public class JobTests
         Load(1);
         Park();
         Run("drive PickPoint", "wait 1", "drive Spawn1", "wait 0.1");
-        Assert.False(Shown("ProgressBar"));
+        Assert.False(Shown("ProgressBar") || RemainingTime.IsPaused);
         Assert.Equal(0, GameObject.Find("PickPoint").GetComponent<PickPoint>().progressBarInner.transform.localScale.x);
         Run("drive PickPoint", "wait 2.6");
         Assert.True(Shown("AnimationCamera") && Playing("children") && Player.Instance.rigidbody.isKinematic);
@@ -233,7 +236,7 @@ public class JobTests
         Assert.True(boy.GetComponent<NavMesh>().enabled);
         Run("wait 3.4");
         Assert.True(Shown("SchoolDropPoint"));
-        Assert.False(Shown("MiddleDropPoint"));
+        Assert.False(Shown("MiddleDropPoint") || RemainingTime.IsPaused);
         Run("drive SchoolDropPoint", "wait 7");
         Assert.True(Shown("LevelCompleteDialog") && Shown("Star1") && Shown("Star2") && Shown("Next"));
         Assert.True(Playing("GAMECOMPLETE"));
