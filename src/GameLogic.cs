@@ -250,10 +250,9 @@ public class GameLogic : MonoBehaviour {
         {
             nxtBtn.SetActive(false);
         }
-        int temp = Preferences.Instance.LevelUnlock;
         // Unlocks the next level only when the highest unlocked level is the one just finished, so
         // replaying an older level unlocks nothing; the limit is 6.
-        if (Preferences.Instance.Level == temp && Preferences.Instance.Level < 6)
+        if (Preferences.Instance.Level == Preferences.Instance.LevelUnlock && Preferences.Instance.Level < 6)
         {
 
             Preferences.Instance.LevelUnlock = Preferences.Instance.LevelUnlock + 1;
