@@ -26,7 +26,7 @@ public class GameLogic : MonoBehaviour {
     bool isGameOver;
     public int levelTime = 200;
     public float timebar = 1;
-    private bool isGameover = false;
+    private bool isGameOverSent = false;
     private bool SoundRepeat = false;
     private bool SoundRepeatCOM = false;
     bool isWatchVideoPressed;
@@ -58,7 +58,7 @@ public class GameLogic : MonoBehaviour {
         ConsoliAds.onRewardedVideoAdShownEvent -= onRewardedVideoAdShown;
     }
     /// <summary>
-    /// // Manage Time
+    /// Manage Time
     /// </summary>
     public void timer()
     {
@@ -71,11 +71,11 @@ public class GameLogic : MonoBehaviour {
     }
     
     void Update() {
-        // The isGameover latch makes sure the game over runs once while the time stays at or below
-        // zero; OnPlayed clears it when a video resumes the level.
-        if(RemainingTime.TimeInSeconds <= 0 && !isGameover)
+        // The isGameOverSent latch makes sure the game over runs once while the time stays at or
+        // below zero; OnPlayed clears it when a video resumes the level.
+        if(RemainingTime.TimeInSeconds <= 0 && !isGameOverSent)
         {
-            isGameover = true;
+            isGameOverSent = true;
             CancelInvoke("timer");
             // Goes through SendMessage by object name, so the scene object must be called
             // "GameLogic" or nothing happens.
@@ -186,7 +186,7 @@ public class GameLogic : MonoBehaviour {
     {
         GameOverDial.SetActive(false);
         videoPlayed = false;
-        isGameover = false;
+        isGameOverSent = false;
         GameObject.Find("BG").GetComponent<AudioSource>().Play();
         RemainingTime.IsPaused = false;
         GameObject.Find("GAMEOVER").GetComponent<AudioSource>().Stop();
