@@ -57,10 +57,10 @@ public class MiddleDropPoint : MonoBehaviour {
             progressBarOuter.gameObject.SetActive(false);
             progressBarInner.gameObject.SetActive(false);
             PlayChildrens();
-            ParkingIndi[] indication = FindObjectsOfType<ParkingIndi>();
-            foreach (var indexer in indication)
+            ParkingIndi[] indicators = FindObjectsOfType<ParkingIndi>();
+            foreach (var indicator in indicators)
             {
-                indexer.gameObject.SetActive(false);
+                indicator.gameObject.SetActive(false);
 
             }
 

@@ -57,10 +57,10 @@ public class PickPoint : MonoBehaviour
             progressBarOuter.gameObject.SetActive(false);
             progressBarInner.gameObject.SetActive(false);
             PlayChildrens();
-            ParkingIndi[] indication = FindObjectsOfType<ParkingIndi>();
-            foreach(ParkingIndi indexer in indication)
+            ParkingIndi[] indicators = FindObjectsOfType<ParkingIndi>();
+            foreach(ParkingIndi indicator in indicators)
             {
-                indexer.gameObject.SetActive(false);
+                indicator.gameObject.SetActive(false);
             }
             CarCamera.Instance.gameObject.SetActive(false);
             AnimationCamera.Instance.gameObject.SetActive(true);
