@@ -8,7 +8,7 @@ public class Parking : MonoBehaviour
     GameObject parkingCollider2;
     GameObject carCollider1;
     GameObject carCollider2;
-    bool isIntersectingFront,isIntersectingRear,isKeepingIntersectinC1,isKeepingIntersectinC2;
+    bool isIntersectingFront,isIntersectingRear,isKeepingIntersectingC1,isKeepingIntersectingC2;
     public Transform inner;
     public GameObject progressbar;
     bool isReadyUpdate;
@@ -61,7 +61,7 @@ public class Parking : MonoBehaviour
         // one-second wait.
         if(isIntersectingFront && isIntersectingRear)
         {
-            StartCoroutine(IsKeepingIntersectinC1());
+            StartCoroutine(IsKeepingIntersectingC1());
         }
         else
         {
@@ -97,9 +97,9 @@ public class Parking : MonoBehaviour
         }
     }
 
-    IEnumerator IsKeepingIntersectinC1()
+    IEnumerator IsKeepingIntersectingC1()
     {
-        if(!isKeepingIntersectinC1)
+        if(!isKeepingIntersectingC1)
         {
             yield return new WaitForSeconds(1);
             if (isIntersectingFront && isIntersectingRear)
